@@ -11,7 +11,7 @@ public class MTGInterstitialVideoInfo
 public static class Mintegral
 {
     public static bool Fill;
-    private static readonly HashSet<string> s_Loaded = new HashSet<string>();
+    private static readonly HashSet<string> m_Loaded = new HashSet<string>();
 
     public static void initMTGSDK(string appId, string appKey)
     {
@@ -37,19 +37,19 @@ public static class Mintegral
 
     public static bool isVideoReadyToPlay(string adUnitId)
     {
-        return s_Loaded.Contains(adUnitId);
+        return m_Loaded.Contains(adUnitId);
     }
 
     // Events come on a later frame, as after a real ad.
     public static void showRewardedVideo(string adUnitId, string rewardId, string userId)
     {
-        bool played = s_Loaded.Remove(adUnitId);
+        bool played = m_Loaded.Remove(adUnitId);
         Player.Post(() => MintegralManager.onRewardedVideoClosedEvent?.Invoke(new MintegralManager.MTGRewardData { converted = played }));
     }
 
     public static void showInterstitialVideoAd(string adUnitId)
     {
-        Action<string> done = s_Loaded.Remove(adUnitId) ? MintegralManager.onInterstitialVideoDismissedEvent : MintegralManager.onInterstitialVideoShownFailedEvent;
+        Action<string> done = m_Loaded.Remove(adUnitId) ? MintegralManager.onInterstitialVideoDismissedEvent : MintegralManager.onInterstitialVideoShownFailedEvent;
         Player.Post(() => done?.Invoke(adUnitId));
     }
 
@@ -57,11 +57,11 @@ public static class Mintegral
     {
         if (Fill)
         {
-            s_Loaded.Add(adUnitId);
+            m_Loaded.Add(adUnitId);
         }
         else
         {
-            s_Loaded.Remove(adUnitId);
+            m_Loaded.Remove(adUnitId);
         }
     }
 }

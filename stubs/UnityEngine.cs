@@ -13,25 +13,25 @@ namespace UnityEngine
 {
     public static class Player
     {
-        internal static readonly List<GameObject> s_Objects = new List<GameObject>();
-        internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-        private static List<Action> s_Posted = new List<Action>();
+        internal static readonly List<GameObject> m_Objects = new List<GameObject>();
+        internal static readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
+        private static List<Action> m_Posted = new List<Action>();
 
         public static float time { get; private set; }
         public static int frameCount { get; private set; }
-        public static IEnumerable<GameObject> Objects => s_Objects;
+        public static IEnumerable<GameObject> Objects => m_Objects;
 
         public static void Frame(float delta)
         {
             frameCount++;
             time += delta;
-            List<Coroutine> coroutines = new List<Coroutine>(s_Coroutines);
-            List<Action> posted = s_Posted;
-            s_Posted = new List<Action>();
+            List<Coroutine> coroutines = new List<Coroutine>(m_Coroutines);
+            List<Action> posted = m_Posted;
+            m_Posted = new List<Action>();
             Send("Update");
             foreach (Coroutine coroutine in coroutines)
             {
-                if (s_Coroutines.Contains(coroutine) && coroutine.Ready)
+                if (m_Coroutines.Contains(coroutine) && coroutine.Ready)
                 {
                     coroutine.Next();
                 }
@@ -47,24 +47,24 @@ namespace UnityEngine
         // Unloads the scene: every object is destroyed, as on loading a new one.
         public static void Clear()
         {
-            foreach (GameObject obj in s_Objects)
+            foreach (GameObject obj in m_Objects)
             {
                 obj.m_Destroyed = true;
                 obj.m_Components.ForEach(component => component.m_Destroyed = true);
             }
-            s_Objects.Clear();
-            s_Coroutines.Clear();
-            s_Posted.Clear();
+            m_Objects.Clear();
+            m_Coroutines.Clear();
+            m_Posted.Clear();
         }
 
         internal static void Post(Action action)
         {
-            s_Posted.Add(action);
+            m_Posted.Add(action);
         }
 
         private static void Send(string message, params object[] args)
         {
-            foreach (MonoBehaviour behaviour in s_Objects.ToArray().SelectMany(obj => obj.GetComponents<MonoBehaviour>()))
+            foreach (MonoBehaviour behaviour in m_Objects.ToArray().SelectMany(obj => obj.GetComponents<MonoBehaviour>()))
             {
                 behaviour.Send(message, args);
             }
@@ -121,7 +121,7 @@ namespace UnityEngine
         {
             this.name = name;
             transform = new Transform { name = name, gameObject = this };
-            Player.s_Objects.Add(this);
+            Player.m_Objects.Add(this);
         }
 
         // A template read from a prefab: not in the scene until instantiated.
@@ -200,14 +200,14 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Coroutine coroutine = new Coroutine { m_Routine = routine };
-            Player.s_Coroutines.Add(coroutine);
+            Player.m_Coroutines.Add(coroutine);
             coroutine.Next();
             return coroutine;
         }
 
         public void StopCoroutine(Coroutine coroutine)
         {
-            Player.s_Coroutines.Remove(coroutine);
+            Player.m_Coroutines.Remove(coroutine);
         }
 
         internal void Send(string message, params object[] args)
@@ -234,7 +234,7 @@ namespace UnityEngine
         {
             if (!m_Routine.MoveNext())
             {
-                Player.s_Coroutines.Remove(this);
+                Player.m_Coroutines.Remove(this);
                 return;
             }
             m_Until = Player.time + ((m_Routine.Current as WaitForSeconds)?.m_Seconds ?? 0);
@@ -357,17 +357,17 @@ namespace UnityEngine
     // Unity's rules: public and [SerializeField] fields, never properties.
     public static class JsonUtility
     {
-        private static readonly JsonSerializerSettings s_Settings = new JsonSerializerSettings { ContractResolver = new FieldResolver() };
+        private static readonly JsonSerializerSettings m_Settings = new JsonSerializerSettings { ContractResolver = new FieldResolver() };
 
         public static string ToJson(object obj)
         {
             (obj as ISerializationCallbackReceiver)?.OnBeforeSerialize();
-            return JsonConvert.SerializeObject(obj, s_Settings);
+            return JsonConvert.SerializeObject(obj, m_Settings);
         }
 
         public static T FromJson<T>(string json)
         {
-            T obj = JsonConvert.DeserializeObject<T>(json, s_Settings);
+            T obj = JsonConvert.DeserializeObject<T>(json, m_Settings);
             (obj as ISerializationCallbackReceiver)?.OnAfterDeserialize();
             return obj;
         }
