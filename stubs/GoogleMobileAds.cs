@@ -47,7 +47,7 @@ namespace GoogleMobileAds.Api
             return m_Loaded;
         }
 
-        public void LoadAd(AdRequest request)
+        public virtual void LoadAd(AdRequest request)
         {
             m_Loaded = MobileAds.Fill;
             (m_Loaded ? OnAdLoaded : OnAdFailedToLoad)?.Invoke(this, EventArgs.Empty);
@@ -80,8 +80,25 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd : Ad
     {
+        private bool m_Shown;
+
         public InterstitialAd(string adUnitId)
         {
+        }
+
+        // One use only: once shown, it loads no more.
+        public override void LoadAd(AdRequest request)
+        {
+            if (!m_Shown)
+            {
+                base.LoadAd(request);
+            }
+        }
+
+        public override void Show()
+        {
+            m_Shown = true;
+            base.Show();
         }
     }
 

@@ -73,7 +73,7 @@ namespace UnityEngine
 
     public class Object
     {
-        public string name;
+        public virtual string name { get; set; }
         internal bool m_Destroyed;
 
         // Like Unity, a destroyed object equals null.
@@ -100,7 +100,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent = null) where T : Object
         {
             GameObject prefab = original as GameObject;
-            GameObject obj = new GameObject(prefab.name);
+            GameObject obj = new GameObject(prefab.name + "(Clone)");
             obj.transform.parent = parent;
             foreach (Type type in prefab.m_Prefab)
             {
@@ -120,7 +120,7 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            transform = new Transform { name = name, gameObject = this };
+            transform = new Transform { gameObject = this };
             Player.m_Objects.Add(this);
         }
 
@@ -139,7 +139,6 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             Component component = (Component)Activator.CreateInstance(type);
-            component.name = name;
             component.gameObject = this;
             m_Components.Add(component);
             (component as MonoBehaviour)?.Send("Awake");
@@ -161,6 +160,12 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
+
+        public override string name
+        {
+            get { return gameObject.name; }
+            set { gameObject.name = value; }
+        }
 
         public T GetComponent<T>()
         {
@@ -313,6 +318,8 @@ namespace UnityEngine
     {
         Chinese,
         English,
+        ChineseSimplified,
+        ChineseTraditional,
     }
 
     public static class Application
@@ -323,7 +330,8 @@ namespace UnityEngine
         public static string persistentDataPath = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Program")).FullName;
         public static readonly string streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
-        public static SystemLanguage systemLanguage => CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "zh" ? SystemLanguage.Chinese : SystemLanguage.English;
+        // Like most devices, gives the Chinese script, not plain Chinese.
+        public static SystemLanguage systemLanguage => CultureInfo.CurrentUICulture.TwoLetterISOLanguageName != "zh" ? SystemLanguage.English : CultureInfo.CurrentUICulture.Parent.Name == "zh-Hant" ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
     }
 
     public static class Debug

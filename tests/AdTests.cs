@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -13,7 +14,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void RewardAd_RunsCallbackOnceWatched_WithSoundOffMeanwhile()
+    public void RewardAd_RunsCallbackOnceWatched_WithSoundOffMeanwhile_AndInterLoadsAgain()
     {
         MobileAds.Fill = true;
         Advertisement.Fill = ShowResult.Skipped;
@@ -23,10 +24,14 @@ public class AdTests : GameTest
         Assert.Equal((0, 0f), (rewards, AudioListener.volume));
         Frames(3);
         Assert.Equal((1, 1f), (rewards, AudioListener.volume));
+
+        AdManager.Instance.ShowInter();
+        Frames(1);
+        Assert.True(Field<InterstitialAd>("m_InterVideo").IsLoaded());
     }
 
     [Fact]
-    public void Ads_FallBackFromUnityAdsToMintegral_AndSkippedGivesNoReward()
+    public void Ads_FallBackFromUnityAdsToMintegral_AndSkippedGivesNoReward_AndMintegralLoadsAgain()
     {
         Advertisement.Fill = ShowResult.Skipped;
         Mintegral.Fill = true;
@@ -44,18 +49,20 @@ public class AdTests : GameTest
         AdManager.Instance.ShowInter();
         Frames(2);
         Assert.Equal((1, 1f), (rewards, AudioListener.volume));
-        Assert.False(Mintegral.isVideoReadyToPlay(AppConst.MintegraRewardID[0]));
-        Assert.False(Mintegral.isVideoReadyToPlay(AppConst.IntergraInterID[0]));
+        Assert.True(Mintegral.isVideoReadyToPlay(AppConst.MintegraRewardID[0]));
+        Assert.True(Mintegral.isVideoReadyToPlay(AppConst.IntergraInterID[0]));
     }
 
     [Fact]
-    public void Ads_NothingReady_ShowsLackAD_AndRequestsInterAgain()
+    public void Ads_NothingReady_ShowsLackADInOneWindow_AndRequestsInterAgain()
     {
         CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
         Start();
         int rewards = 0;
         AdManager.Instance.ShowRewardAd(() => rewards++);
+        AdManager.Instance.ShowRewardAd(() => rewards++);
         Assert.Equal("暂时没有广告，请稍后再试。", UIRoot.Instance.transform.Find("Window_CW").GetComponent<Window_CW>().m_Text);
+        Assert.Equal(2, UIRoot.Instance.transform.Cast<Transform>().Count());
 
         AdManager.Instance.ShowInter();
         Assert.Equal(0f, AudioListener.volume);

@@ -101,7 +101,7 @@ public class AdManager : MonoBehaviour
                     case MobInfo.InterClosed:
                         OnApplicationPause(false);
                         SoundManager.Instance.Mute(false);
-                        m_InterVideo.LoadAd(m_Request);
+                        LoadInter();
                         break;
                     case MobInfo.InterLoaded:
                         m_InterVideoDelayTime = 3;
@@ -432,6 +432,7 @@ public class AdManager : MonoBehaviour
             m_RewardVideoFinish.Invoke();
         }
         SoundManager.Instance.Mute(false);
+        Mintegral.requestRewardedVideo(AppConst.MintegraRewardID[0]);
     }
 
     void onInterstitialVideoShownFailedEvent(string adUnitId)
@@ -443,5 +444,6 @@ public class AdManager : MonoBehaviour
     void onInterstitialVideoDismissedEvent(string errorMsg)
     {
         SoundManager.Instance.Mute(false);
+        Mintegral.requestInterstitialVideoAd(AppConst.IntergraInterID[0]);
     }
 }

@@ -9,7 +9,7 @@ public class LanguageManager
 
     public void Init()
     {
-        m_Column = Application.systemLanguage == SystemLanguage.Chinese ? 2 : 1;
+        m_Column = Application.systemLanguage is SystemLanguage.Chinese or SystemLanguage.ChineseSimplified or SystemLanguage.ChineseTraditional ? 2 : 1;
     }
 
     public string GetText(string key)

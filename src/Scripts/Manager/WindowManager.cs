@@ -17,6 +17,7 @@ public class WindowManager
         if (window == null)
         {
             window = Object.Instantiate(AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, name.ToString()), m_Root).transform;
+            window.name = name.ToString();
         }
         return window.GetComponent<T>();
     }
