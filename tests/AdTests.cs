@@ -41,16 +41,16 @@ public class AdTests : GameTest
         AdManager.Instance.ShowInter();
         Frames(2);
         Assert.Equal((0, 1f), (rewards, AudioListener.volume));
-        Assert.True(Mintegral.isVideoReadyToPlay(AppConst.MintegraRewardID[0]));
-        Assert.True(Mintegral.isVideoReadyToPlay(AppConst.IntergraInterID[0]));
+        Assert.True(Mintegral.isVideoReadyToPlay(AppConst.MintegralRewardID[0]));
+        Assert.True(Mintegral.isVideoReadyToPlay(AppConst.MintegralInterID[0]));
 
         Advertisement.Fill = null;
         AdManager.Instance.ShowRewardAd(() => rewards++);
         AdManager.Instance.ShowInter();
         Frames(2);
         Assert.Equal((1, 1f), (rewards, AudioListener.volume));
-        Assert.True(Mintegral.isVideoReadyToPlay(AppConst.MintegraRewardID[0]));
-        Assert.True(Mintegral.isVideoReadyToPlay(AppConst.IntergraInterID[0]));
+        Assert.True(Mintegral.isVideoReadyToPlay(AppConst.MintegralRewardID[0]));
+        Assert.True(Mintegral.isVideoReadyToPlay(AppConst.MintegralInterID[0]));
     }
 
     [Fact]
@@ -69,7 +69,7 @@ public class AdTests : GameTest
         Mintegral.Fill = true;
         Frames(2);
         Assert.Equal((0, 1f), (rewards, AudioListener.volume));
-        Assert.True(Mintegral.isVideoReadyToPlay(AppConst.IntergraInterID[0]));
+        Assert.True(Mintegral.isVideoReadyToPlay(AppConst.MintegralInterID[0]));
     }
 
     [Fact]

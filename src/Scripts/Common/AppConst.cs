@@ -24,6 +24,6 @@ public static class AppConst
 
     public const string MintegralID = "mintegral-app-id";
     public const string MintegralKey = "mintegral-app-key";
-    public static readonly string[] MintegraRewardID = { "mintegral-reward-id" };
-    public static readonly string[] IntergraInterID = { "mintegral-inter-id" };
+    public static readonly string[] MintegralRewardID = { "mintegral-reward-id" };
+    public static readonly string[] MintegralInterID = { "mintegral-inter-id" };
 }

@@ -160,12 +160,12 @@ public class AdManager : MonoBehaviour
         MintegralManager.onInterstitialVideoDismissedEvent += onInterstitialVideoDismissedEvent;
         MintegralManager.onInterstitialVideoShownFailedEvent += onInterstitialVideoShownFailedEvent;
 
-        Mintegral.loadRewardedVideoPluginsForAdUnits(AppConst.MintegraRewardID);
-        Mintegral.requestRewardedVideo(AppConst.MintegraRewardID[0]);
+        Mintegral.loadRewardedVideoPluginsForAdUnits(AppConst.MintegralRewardID);
+        Mintegral.requestRewardedVideo(AppConst.MintegralRewardID[0]);
 
-        MTGInterstitialVideoInfo[] interVideoIds = { new MTGInterstitialVideoInfo { adUnitId = AppConst.IntergraInterID[0] } };
+        MTGInterstitialVideoInfo[] interVideoIds = { new MTGInterstitialVideoInfo { adUnitId = AppConst.MintegralInterID[0] } };
         Mintegral.loadInterstitialVideoPluginsForAdUnits(interVideoIds);
-        Mintegral.requestInterstitialVideoAd(AppConst.IntergraInterID[0]);
+        Mintegral.requestInterstitialVideoAd(AppConst.MintegralInterID[0]);
     }
 
     public void LoadRewardVideo()
@@ -272,7 +272,7 @@ public class AdManager : MonoBehaviour
         }
         else
         {
-            Mintegral.showInterstitialVideoAd(AppConst.IntergraInterID[0]);
+            Mintegral.showInterstitialVideoAd(AppConst.MintegralInterID[0]);
         }
         SoundManager.Instance.Mute(true);
     }
@@ -289,9 +289,9 @@ public class AdManager : MonoBehaviour
             options.resultCallback = HandleRewardResult;
             Advertisement.Show(AppConst.UnityRewardPlaceId, options);
         }
-        else if (Mintegral.isVideoReadyToPlay(AppConst.MintegraRewardID[0]))
+        else if (Mintegral.isVideoReadyToPlay(AppConst.MintegralRewardID[0]))
         {
-            Mintegral.showRewardedVideo(AppConst.MintegraRewardID[0], "rewardid", "userId");
+            Mintegral.showRewardedVideo(AppConst.MintegralRewardID[0], "rewardid", "userId");
         }
         else
         {
@@ -432,18 +432,18 @@ public class AdManager : MonoBehaviour
             m_RewardVideoFinish.Invoke();
         }
         SoundManager.Instance.Mute(false);
-        Mintegral.requestRewardedVideo(AppConst.MintegraRewardID[0]);
+        Mintegral.requestRewardedVideo(AppConst.MintegralRewardID[0]);
     }
 
     void onInterstitialVideoShownFailedEvent(string adUnitId)
     {
         SoundManager.Instance.Mute(false);
-        Mintegral.requestInterstitialVideoAd(AppConst.IntergraInterID[0]);
+        Mintegral.requestInterstitialVideoAd(AppConst.MintegralInterID[0]);
     }
 
     void onInterstitialVideoDismissedEvent(string errorMsg)
     {
         SoundManager.Instance.Mute(false);
-        Mintegral.requestInterstitialVideoAd(AppConst.IntergraInterID[0]);
+        Mintegral.requestInterstitialVideoAd(AppConst.MintegralInterID[0]);
     }
 }
