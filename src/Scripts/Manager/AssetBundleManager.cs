@@ -21,7 +21,7 @@ public class AssetBundleManager : MonoBehaviour
     private Dictionary<AssetBundleNames, AssetBundle> m_AssetBundles;
     private int m_Loading;
 
-    public bool IsLoadAseetBundle
+    public bool IsLoadAssetBundle
     {
         get { return m_Loading > 0; }
     }
