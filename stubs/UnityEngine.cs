@@ -347,10 +347,6 @@ namespace UnityEngine
         public static float volume = 1;
     }
 
-    public static class Random
-    {
-    }
-
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute
     {
